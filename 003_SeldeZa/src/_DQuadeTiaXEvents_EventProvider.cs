@@ -1,0 +1,43 @@
+namespace SeldeZa
+{
+    using System;
+    using System.Collections;
+    using System.Diagnostics.CodeAnalysis;
+    using System.Runtime.InteropServices;
+    using System.Runtime.InteropServices.ComTypes;
+
+    [ClassInterface(ClassInterfaceType.None)]
+    internal sealed class _DQuadeTiaXEvents_EventProvider : _DQuadeTiaXEvents_Event, IDisposable
+    {
+        private IConnectionPointContainer m_ConnectionPointContainer;
+        private ArrayList m_aEventSinkHelpers;
+        private IConnectionPoint m_ConnectionPoint;
+
+        private void Init()
+        {
+            IConnectionPoint pCP = null;
+            Guid tmp = new Guid(new byte[] { 
+                0x6c, 150, 1, 140, 0x77, 0x88, 0x76, 0x4f, 0x9f, 0xd3, 0xa1, 0xae, 0x2c, 0x8e, 0xb1, 0xae
+             });
+            // Throws if the control has no connection point for this interface ID;
+            // m_ConnectionPoint stays null until then.
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref tmp, out pCP);
+            this.m_ConnectionPoint = (IConnectionPoint) pCP;
+            this.m_aEventSinkHelpers = new ArrayList();
+        }
+
+        public _DQuadeTiaXEvents_EventProvider(object RCWObj)
+        {
+            // Throws InvalidCastException unless the control is a connection point container;
+            // lookup waits for Init.
+            this.m_ConnectionPointContainer = (IConnectionPointContainer) RCWObj;
+        }
+
+        public void Dispose()
+        {
+            this.Finalize();
+            // Cleanup already ran above, so the finalizer must not repeat it.
+            GC.SuppressFinalize(this);
+        }
+    }
+}
