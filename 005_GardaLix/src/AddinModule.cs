@@ -7,8 +7,8 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 using Word = Microsoft.Office.Interop.Word;
-using Excel = Microsoft.Office.Interop.Excel;
-using Access = Microsoft.Office.Interop.Access;
+using Excel = Pelmevia.Excel9.Interop.Excel;
+using Access = Pelmevia.Access9.Interop.Access;
 using Extensibility;
 using VBIDE = Microsoft.Vbe.Interop;
 using Microsoft.Win32;
@@ -1281,7 +1281,7 @@ namespace GardaLix {
             QuadeTiaX bc = null;
             // Only the active control of the current form or report is checked. Any other object
             // type returns null.
-            if (this.AccessApp.CurrentObjectType == Microsoft.Office.Interop.Access.AcObjectType.acForm &&
+            if (this.AccessApp.CurrentObjectType == Pelmevia.Access9.Interop.Access.AcObjectType.acForm &&
                                         this.AccessApp.Forms.Count > 0)
             {
                 try
@@ -1298,7 +1298,7 @@ namespace GardaLix {
                 catch ( Exception) {
                 }
             } 
-            else if (this.AccessApp.CurrentObjectType == Microsoft.Office.Interop.Access.AcObjectType.acReport &&
+            else if (this.AccessApp.CurrentObjectType == Pelmevia.Access9.Interop.Access.AcObjectType.acReport &&
                                 this.AccessApp.Reports.Count > 0)
             {
                 try

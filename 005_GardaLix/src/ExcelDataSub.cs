@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using Microsoft.Win32;
+using Excel = Pelmevia.Excel9.Interop.Excel;
 
 namespace GardaLix
 {
