@@ -21,112 +21,6 @@ namespace SeldeZa
         }
     }
 
-    /// <summary>
-    /// COM-created ActiveX class with no managed body. Every member is an extern slot dispatched
-    /// through the DispIds, so each DispId must match the control's type library or calls will
-    /// reach the wrong method.
-    /// </summary>
-    [Guid("C6468E88-B328-4AA1-B1BD-351439BADCC6")]
-    [ComSourceInterfaces("SeldeZa._DQuadeTiaXEvents\0\0")]
-    [ClassInterface(ClassInterfaceType.None)]
-    [TypeLibType(TypeLibTypeFlags.FControl | TypeLibTypeFlags.FCanCreate)]
-    [ComImport()]
-    public class QuadeTiaXClass : _DQuadeTiaX, QuadeTiaX, _DQuadeTiaXEvents_Event
-    {
-
-        /// <summary>
-        /// DispId -552 is the standard OLE about-box dispatch id, not a value chosen by this
-        /// library.
-        /// </summary>
-        [DispId(-552)]
-        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
-        public virtual extern void AboutBox();
-
-        [DispId(9)]
-        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
-        public virtual extern uint GetNumSymbologies();
-
-        /// <summary>
-        /// nSym is used as an index. Keep it below GetNumSymbologies() when enumerating names.
-        /// </summary>
-        [DispId(10)]
-        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string GetSymName(uint nSym);
-
-        [DispId(11)]
-        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
-        public virtual extern uint GetPtSize();
-
-        [DispId(12)]
-        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
-        public virtual extern uint GetRelativeRes();
-
-        /// <summary>
-        /// Returns false when the control does not select the named symbology. Compare the name
-        /// with GetSymName results.
-        /// </summary>
-        [DispId(13)]
-        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
-        public virtual extern bool SelectSymByName([MarshalAs(UnmanagedType.BStr)] string SymName);
-
-        /// <summary>
-        /// This is the class-side slot for DispId 14 and must match the interface exactly. A ref
-        /// byte here marshals as a pointer to one byte, so pass the first element of a buffer whose
-        /// length is given in lBuff.
-        /// </summary>
-        [DispId(14)]
-        [TypeLibFunc(TypeLibFuncFlags.FHidden)]
-        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
-        public virtual extern bool SetBarcodeInfo(ref byte bcInfo, int lBuff);
-
-        [DispId(15)]
-        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
-        public virtual extern void InvalidateBarcode();
-
-        [DispId(48)]
-        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
-        public virtual extern void SetRelativeRes(uint __MIDL_0010);
-
-        /// <summary>
-        /// bReset is passed as a 32-bit int, the COM BOOL convention, not as a managed bool.
-        /// </summary>
-        [DispId(54)]
-        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
-        public virtual extern bool CopyToClipboard(int bReset);
-
-        [DispId(55)]
-        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
-        public virtual extern bool UIActive();
-
-        [DispId(58)]
-        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
-        public virtual extern bool Activate();
-
-        /// <summary>
-        /// The coordinates are unsigned, so callers must not pass negative values. A negative int
-        /// cast to uint wraps to a large number.
-        /// </summary>
-        [DispId(60)]
-        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
-        public virtual extern bool PointInBarcode(uint x, uint y);
-
-        [DispId(61)]
-        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
-        public virtual extern void SetBarcodeWidth(float __MIDL_0011);
-
-        [DispId(62)]
-        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string GetTransString();
-
-        [DispId(63)]
-        [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
-        [return: MarshalAs(UnmanagedType.BStr)]
-        public virtual extern string GetFontFaceName();
-
-    }
-
 
     /// <summary>
     /// Dispatch-only interface, so calls go through IDispatch::Invoke by DispId. Member order here
@@ -228,5 +122,96 @@ namespace SeldeZa
         [return: MarshalAs(UnmanagedType.BStr)]
         string GetFontFaceName();
 
+        [DispId(1)]
+        string Value { get; set; }
+
+        [DispId(2)]
+        short Symbology { get; set; }
+
+        [DispId(3)]
+        short CheckSum { get; set; }
+
+        [DispId(4)]
+        bool CheckDigit { get; set; }
+
+        [DispId(5)]
+        bool ShwChkDigit { get; set; }
+
+        [DispId(6)]
+        short Caption { get; set; }
+
+        [DispId(7)]
+        short CaptionPtSize { get; set; }
+
+        [DispId(8)]
+        uint CaptionColor { get; set; }
+
+        [DispId(-501)]
+        uint BackColor { get; set; }
+
+        [DispId(-513)]
+        uint ForeColor { get; set; }
+
+        [DispId(16)]
+        short Size { get; set; }
+
+        [DispId(17)]
+        short Resolution { get; set; }
+
+        [DispId(18)]
+        float BarWidth { get; }
+
+        [DispId(19)]
+        float DrawnWidth { get; }
+
+        [DispId(20)]
+        float DrawnHeight { get; }
+
+        [DispId(21)]
+        uint dwReserved { get; set; }
+
+        [DispId(22)]
+        string sLink { get; set; }
+
+        [DispId(23)]
+        bool bExternalCreate { get; set; }
+
+        [DispId(24)]
+        bool bCaptionCanChange { get; }
+
+        [DispId(25)]
+        bool bCKDigitCanChange { get; }
+
+        [DispId(26)]
+        bool bShwCKDigitCanChange { get; }
+
+        [DispId(27)]
+        bool bSizeCanChange { get; }
+
+        [DispId(28)]
+        bool bDensityCanChange { get; }
+
+    }
+
+    [Guid("76C00721-7405-4A70-B470-6300BB887058")]
+    [CoClass(typeof(QuadeTiaXClass))]
+    [ComImport()]
+    public interface QuadeTiaX : _DQuadeTiaX, _DQuadeTiaXEvents_Event
+    {
+    }
+
+    [Guid("8C01966C-8877-4F76-9FD3-A1AE2C8EB1AE")]
+    [TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDispatchable)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [ComImport()]
+    public interface _DQuadeTiaXEvents
+    {
+    }
+
+    [ComEventInterface(typeof(_DQuadeTiaXEvents), typeof(_DQuadeTiaXEvents_EventProvider))]
+    [TypeLibType(TypeLibTypeFlags.FHidden)]
+    [ComVisible(false)]
+    public interface _DQuadeTiaXEvents_Event
+    {
     }
 }

@@ -33,9 +33,21 @@ namespace SeldeZa
             this.m_ConnectionPointContainer = (IConnectionPointContainer) RCWObj;
         }
 
+        ~_DQuadeTiaXEvents_EventProvider()
+        {
+            this.Release();
+        }
+
+        private void Release()
+        {
+            if (this.m_ConnectionPoint != null)
+                Marshal.ReleaseComObject(this.m_ConnectionPoint);
+            this.m_ConnectionPoint = null;
+        }
+
         public void Dispose()
         {
-            this.Finalize();
+            this.Release();
             // Cleanup already ran above, so the finalizer must not repeat it.
             GC.SuppressFinalize(this);
         }
