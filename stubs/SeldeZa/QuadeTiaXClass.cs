@@ -6,10 +6,15 @@ namespace SeldeZa
     using System.Runtime.InteropServices;
     using Microsoft.VisualStudio.OLE.Interop;
 
+    // The add-in releases the control with Marshal.ReleaseComObject, which takes COM objects only: deriving from
+    // a ComImport class makes this one a COM object to the runtime, its IUnknown an empty wrapper made here.
+    [ComImport, Guid("C6468E88-B328-4AA1-B1BD-351439BADCC7")]
+    public class QuadeTiaXComObject { }
+
     [Guid("C6468E88-B328-4AA1-B1BD-351439BADCC6")]
     [ProgId("BarcodeMaker.QuadeTiaXCtrl.1")]
     [ClassInterface(ClassInterfaceType.None)]
-    public class QuadeTiaXClass : _DQuadeTiaX, QuadeTiaX, _DQuadeTiaXEvents_Event, IOleObject, IViewObjectEx
+    public class QuadeTiaXClass : QuadeTiaXComObject, _DQuadeTiaX, QuadeTiaX, _DQuadeTiaXEvents_Event, IOleObject, IViewObjectEx
     {
         const string Digits = "0123456789", Code39 = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ-. $/+%";
         static readonly string Ascii = new string(Enumerable.Range(32, 95).Select(i => (char)i).ToArray());
@@ -39,6 +44,11 @@ namespace SeldeZa
 
         // dwReserved of new controls: the demo bit with the licensed (low) bit clear. Only tests change it.
         public static uint DefaultReserved = 0x400000;
+
+        static QuadeTiaXClass()
+        {
+            ExtensibleClassFactory.RegisterObjectCreationCallback(outer => Marshal.GetIUnknownForObject(new object()));
+        }
 
         public string Value { get; set; } = "";
         public short Symbology { get; set; } = 11;
