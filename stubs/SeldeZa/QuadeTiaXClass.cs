@@ -7,7 +7,8 @@ namespace SeldeZa
     using Microsoft.VisualStudio.OLE.Interop;
 
     // The add-in releases the control with Marshal.ReleaseComObject, which takes COM objects only: deriving from
-    // a ComImport class makes this one a COM object to the runtime, its IUnknown an empty wrapper made here.
+    // a ComImport class makes this one a COM object to the runtime, its IUnknown an empty wrapper made here, and
+    // Mono is given the base class's constructor (which only COM would run) as a call that does nothing.
     [ComImport, Guid("C6468E88-B328-4AA1-B1BD-351439BADCC7")]
     public class QuadeTiaXComObject { }
 
@@ -45,8 +46,15 @@ namespace SeldeZa
         // dwReserved of new controls: the demo bit with the licensed (low) bit clear. Only tests change it.
         public static uint DefaultReserved = 0x400000;
 
+        delegate void Constructor(IntPtr self);
+        static readonly Constructor NoConstructor = self => { };
+
+        [DllImport("__Internal")]
+        static extern void mono_add_internal_call(string name, IntPtr method);
+
         static QuadeTiaXClass()
         {
+            mono_add_internal_call("SeldeZa.QuadeTiaXComObject::.ctor", Marshal.GetFunctionPointerForDelegate(NoConstructor));
             ExtensibleClassFactory.RegisterObjectCreationCallback(outer => Marshal.GetIUnknownForObject(new object()));
         }
 
