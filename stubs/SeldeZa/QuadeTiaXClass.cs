@@ -86,7 +86,7 @@ namespace SeldeZa
         // Not the control's own: what Activate and InvalidateBarcode did, and where the host shows it (PointInBarcode).
         public bool Active { get; private set; }
         public bool Invalidated { get; private set; }
-        public RECT Bounds;
+        public RECT Bounds { get; set; }
         bool uiActive;
 
         int Sym => Symbology > 0 && Symbology < Syms.Length ? Symbology : 0;
