@@ -947,6 +947,7 @@ namespace GardaLix {
                     this.adxCommandBarComboBoxDensity.Text = "20";
                     this.adxCommandBarComboBoxDensity.ListIndex = 4;
                 }           
+                SaveToolbarState();
             }
             catch (Exception) {
             }
@@ -1098,10 +1099,10 @@ namespace GardaLix {
                 }
 
                 if (this.adxCommandBarDropDownListRes.Enabled){
-                    // Passes the 1-based ListIndex straight through, while SetToolBar adds 1 when
-                    // reading the value back. A round trip moves the value by one step.
+                    // The 1-based ListIndex (High, Medium, Low) less 1 is the relative resolution,
+                    // as SetToolBar adds 1 when reading it back.
                     int nRelRes = (int)this.adxCommandBarDropDownListRes.ListIndex;
-                    curBc.SetRelativeRes((uint)nRelRes);
+                    curBc.SetRelativeRes((uint)nRelRes - 1);
                 }
 
                 if (this.adxCommandBarComboBoxDensity.Enabled) {
@@ -1181,6 +1182,7 @@ namespace GardaLix {
             else if (this.m_Undo == UndoType.UndoAttrib)
             {
                 this.ResetToolbar();
+                this.SetBarcode();
             }
         }
 
@@ -1362,6 +1364,8 @@ namespace GardaLix {
                 this.adxCommandBarButtonPaint.State=AddinExpress.MSO.ADXMsoButtonState.msoButtonUp;
             }else {
                 this.adxCommandBarButtonPaint.State=AddinExpress.MSO.ADXMsoButtonState.msoButtonDown;
+                if (this.CurrentBarcode != null)
+                    BarcodePaintFormat.CopyFrom(this.CurrentBarcode, this.dispQueryBarcode);
             }
         }
 		private void OnToolbarChanged(object sender) {
@@ -1538,12 +1542,13 @@ namespace GardaLix {
 		}
 
    		/// <summary>
-   		/// The undo type is recorded first and then the toolbar is snapshotted, so ResetToolbar can
-   		/// restore the settings taken at the moment of the change.
+   		/// The undo type is recorded first. A create snapshots the toolbar; a toolbar change keeps the
+   		/// snapshot taken before it (SetToolBar's), so ResetToolbar restores the toolbar as it was.
    		/// </summary>
    		private void SetUndo(UndoType type){
 			m_Undo=type;
-            SaveToolbarState();
+            if (type != UndoType.UndoAttrib)
+                SaveToolbarState();
 			SetExcelUndo(type);
 		}
         private void OnWordSelectionChange(object sender, object hostObj)
@@ -1860,6 +1865,7 @@ namespace GardaLix {
 								this.CurrentBarcode.sLink=OLEObj.LinkedCell;
                                 this.CurrentBarcode.bExternalCreate=true;
 								this.CurrentBarcode.Activate();
+								this.InvalidateDemo();
 								System.Windows.Forms.Application.DoEvents();
 							}
 							catch (Exception){
@@ -2286,7 +2292,7 @@ namespace GardaLix {
                     // an existing copy is never overwritten.
                     if ( System.IO.File.Exists(sAddinDatabase) == false )
                     {
-                        string src=this.ADXAppDomain.BaseDirectory+"BFAddin.mda";
+                        string src=System.IO.Path.Combine(this.ADXAppDomain.BaseDirectory, "BFAddin.mda");
                         if ( System.IO.File.Exists(src) )
                             System.IO.File.Copy(src, sAddinDatabase);
                         bCopied = true;
