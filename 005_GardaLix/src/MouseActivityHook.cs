@@ -64,10 +64,6 @@ namespace Pelmevia.Hooks {
 				throw new Win32Exception(Marshal.GetLastWin32Error());
 		}
 
-		~MouseActivityHook() {
-			this.Stop(true, false);
-		}
-
 		public void Stop(bool uninstall, bool throwExceptions) {
 			if (uninstall && this.hMouseHook != IntPtr.Zero) {
 				int ok = UnhookWindowsHookEx(this.hMouseHook);
