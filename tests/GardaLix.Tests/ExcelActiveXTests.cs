@@ -26,15 +26,7 @@ namespace GardaLix.Tests
 		static void Run(System.Action<ExcelApplication, AddinModule> job)
 		{
 			ExcelApplication excel = new ExcelApplication();
-			AddinModule addin = Harness.Connect(excel);
-			try
-			{
-				job(excel, addin);
-			}
-			finally
-			{
-				excel.Shutdown();
-			}
+			Harness.Run(excel, addin => job(excel, addin));
 		}
 
 		[Fact]

@@ -25,6 +25,20 @@ namespace GardaLix.Tests
 			return addin;
 		}
 
+		// Connects the add-in, runs the job and shuts the host down (which also removes the mouse hook).
+		public static void Run(HostApplication host, Action<AddinModule> job)
+		{
+			AddinModule addin = Connect(host);
+			try
+			{
+				job(addin);
+			}
+			finally
+			{
+				host.Shutdown();
+			}
+		}
+
 		public static T Get<T>(object o, string field) =>
 			(T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
 

@@ -42,8 +42,7 @@ namespace GardaLix.Tests
 		public void DoubleClickOnTheCurrentBarcodeActivatesItAndIsSwallowed()
 		{
 			ExcelApplication excel = new ExcelApplication();
-			AddinModule addin = Harness.Connect(excel);
-			try
+			Harness.Run(excel, addin =>
 			{
 				excel.Range("B2").Value = "12345";
 				excel.Select("B2");
@@ -55,11 +54,7 @@ namespace GardaLix.Tests
 				Assert.False(bc.UIActive());
 				Assert.True(excel.DoubleClick((int)(obj.Left + obj.Width / 2), (int)(obj.Top + obj.Height / 2)));
 				Assert.True(bc.UIActive());
-			}
-			finally
-			{
-				excel.Shutdown();
-			}
+			});
 		}
 	}
 }

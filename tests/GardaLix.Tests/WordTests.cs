@@ -47,8 +47,7 @@ namespace GardaLix.Tests
 		{
 			WordApplication word = new WordApplication();
 			WordDocument doc = word.NewDocument();
-			AddinModule addin = Harness.Connect(word);
-			try
+			Harness.Run(word, addin =>
 			{
 				Harness.Change(addin, "adxCommandBarDropDownListSym", "Code 93");
 				WordShape shp = Create(word, addin, "12345");
@@ -62,11 +61,7 @@ namespace GardaLix.Tests
 				POINT ext = Extents(addin, "12345");
 				Assert.Equal(ext.x + 15, shp.Width);
 				Assert.Equal(ext.y + 15, shp.Height);
-			}
-			finally
-			{
-				word.Shutdown();
-			}
+			});
 		}
 
 		[Fact]
@@ -74,8 +69,7 @@ namespace GardaLix.Tests
 		{
 			WordApplication word = new WordApplication();
 			WordDocument doc = word.NewDocument();
-			AddinModule addin = Harness.Connect(word);
-			try
+			Harness.Run(word, addin =>
 			{
 				WordShape inl = Create(word, addin, "12345");
 				WordShape fl = doc.AddShape("BarcodeMaker.QuadeTiaXCtrl.1");
@@ -91,11 +85,7 @@ namespace GardaLix.Tests
 				Assert.Equal("Code 93", Harness.Get<ADXCommandBarDropDownList>(addin, "adxCommandBarDropDownListSym").Text);
 				Assert.True(Harness.Click(addin, "adxCommandBarButtonEdit"));
 				Assert.True(fl.Activated);
-			}
-			finally
-			{
-				word.Shutdown();
-			}
+			});
 		}
 
 		[Fact]
@@ -103,8 +93,7 @@ namespace GardaLix.Tests
 		{
 			WordApplication word = new WordApplication();
 			WordDocument doc = word.NewDocument();
-			AddinModule addin = Harness.Connect(word);
-			try
+			Harness.Run(word, addin =>
 			{
 				WordShape shp = Create(word, addin, "12345");
 				Assert.False(Harness.Click(addin, "adxCommandBarButtonLink"));
@@ -114,11 +103,7 @@ namespace GardaLix.Tests
 				PickField("Zip");
 				Assert.True(Harness.Click(addin, "adxCommandBarButtonLink"));
 				Assert.Equal("Zip", ((QuadeTiaXClass)shp.Object).sLink);
-			}
-			finally
-			{
-				word.Shutdown();
-			}
+			});
 		}
 
 		[Fact]
@@ -126,8 +111,7 @@ namespace GardaLix.Tests
 		{
 			WordApplication word = new WordApplication();
 			WordDocument doc = word.NewDocument();
-			AddinModule addin = Harness.Connect(word);
-			try
+			Harness.Run(word, addin =>
 			{
 				WordShape inl = Create(word, addin, "12345");
 				WordShape fl = doc.AddShape("BarcodeMaker.QuadeTiaXCtrl.1");
@@ -143,11 +127,7 @@ namespace GardaLix.Tests
 				word.RunMailMerge();
 				Assert.Equal(new[] { "111 " + (Extents(addin, "111").x + 15) + " Ann ", "2222222 " + (Extents(addin, "2222222").x + 15) + " Bob " }, seen);
 				Assert.Equal(Extents(addin, "Bob").x + 15, fl.Width);
-			}
-			finally
-			{
-				word.Shutdown();
-			}
+			});
 		}
 
 		[Fact]
@@ -155,8 +135,7 @@ namespace GardaLix.Tests
 		{
 			WordApplication word = new WordApplication();
 			WordDocument doc = word.NewDocument();
-			AddinModule addin = Harness.Connect(word);
-			try
+			Harness.Run(word, addin =>
 			{
 				WordDocument other = word.OpenDocument("x");
 				word.CloseDocument(other);
@@ -165,11 +144,7 @@ namespace GardaLix.Tests
 				Assert.False(Harness.Click(addin, "adxCommandBarButtonCreate"));
 				word.NewDocument();
 				Assert.True(Harness.Click(addin, "adxCommandBarButtonCreate"));
-			}
-			finally
-			{
-				word.Shutdown();
-			}
+			});
 		}
 	}
 }
