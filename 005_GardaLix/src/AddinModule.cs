@@ -1424,12 +1424,16 @@ namespace GardaLix {
             // caption sizing in SetBarcode.
             this.m_bInCreate=true;
 			if ( ExcelApp != null) {
-                if ( ExcelApp.Workbooks.Count == 0)
+                if ( ExcelApp.Workbooks.Count == 0) {
+                    this.m_bInCreate=false;
                     return;
+                }
                 ExcelCreate();
 			} else if ( WordApp != null) {
-                if ( WordApp.Documents.Count == 0)
+                if ( WordApp.Documents.Count == 0) {
+                    this.m_bInCreate=false;
                     return;
+                }
                 WordCreate();
                 if ( CurrentBarcode != null )
                 {
@@ -1869,9 +1873,9 @@ namespace GardaLix {
 								System.Windows.Forms.Application.DoEvents();
 							}
 							catch (Exception){
-                                // The first insertion failure shows a message and leaves the loop.
-                                // Barcodes already placed stay on the sheet, and the progress
-                                // dialog is left as it is.
+                                // The first insertion failure hides the progress dialog, shows a
+                                // message and leaves the loop. Barcodes already placed stay on the sheet.
+                                dlg.Hide();
                                 string str1=Properties.Resources.ResourceManager.GetString("PromptNoData");
 								MessageBox.Show(str1, gcs_Pelmevia_BarcodeMaker, MessageBoxButtons.OK);
 								return;
@@ -2070,7 +2074,6 @@ namespace GardaLix {
                                         (Microsoft.VisualStudio.OLE.Interop.IOleObject) CurrentBarcode;
                     IntPtr zero=new IntPtr(0);
 				    oleObj.DoVerb(0, null, null, 0, zero, null);
-                    Marshal.ReleaseComObject(oleObj);
                 }
                 catch (Exception){
                 }
@@ -2513,6 +2516,7 @@ namespace GardaLix {
                         }
                         else 
                         {
+                            this.adxCommandBarButtonLink.State = AddinExpress.MSO.ADXMsoButtonState.msoButtonUp;
                             System.Windows.Forms.MessageBox.Show("Please select a cell first then pick a Barcode to link with",
                                 gcs_Pelmevia_BarcodeMaker, System.Windows.Forms.MessageBoxButtons.OK);
                         }

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Threading.Tasks;
 using AddinExpress.MSO;
 using Microsoft.Win32;
 using OfficeStandIn;
@@ -136,6 +137,24 @@ namespace GardaLix.Tests
 			finally
 			{
 				access.Shutdown();
+				CleanUp(access);
+			}
+		}
+
+		[Fact]
+		public void EditBeforeAnyClickLeavesTheQueryBarcodeForShutdown()
+		{
+			AccessApplication access = NewAccess();
+			AddinModule addin = Harness.Connect(access);
+			try
+			{
+				access.OpenDatabase("Orders.mdb");
+				Assert.True(Harness.Click(addin, "adxCommandBarButtonEdit"));
+			}
+			finally
+			{
+				// Bounded: a release loop spinning on an already released wrapper fails the test, not the run.
+				Assert.True(Task.Run(() => access.Shutdown()).Wait(30000));
 				CleanUp(access);
 			}
 		}

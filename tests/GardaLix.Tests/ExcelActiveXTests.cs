@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Windows.Forms;
 using AddinExpress.MSO;
 using OfficeStandIn;
 using SeldeZa;
@@ -157,6 +158,34 @@ namespace GardaLix.Tests
 			Harness.Answer("No");
 			Assert.True(Harness.Click(addin, "adxCommandBarButtonCreate"));
 			Assert.Empty(excel.Sheet.Objects);
+		});
+
+		[Fact]
+		public void AFailedInsertionShowsPromptNoDataAndHidesTheProgressDialog() => Run((excel, addin) =>
+		{
+			excel.Range("B2:B4").Value = "7";
+			excel.Select("B2:B4");
+			excel.Sheet.InsertableProgId = "Another.Control.1";
+			Harness.Answer("Yes");
+			Harness.Answer("OK");
+			Assert.True(Harness.Click(addin, "adxCommandBarButtonCreate"));
+			Assert.Empty(excel.Sheet.Objects);
+			Assert.DoesNotContain(Application.OpenForms.OfType<ProgressDialg>(), f => f.Visible);
+		});
+
+		[Fact]
+		public void LinkWithAnUnlinkedBarcodeCurrentAsksForACellAndLeavesTheButtonUp() => Run((excel, addin) =>
+		{
+			ExcelOLEObject other = Create(excel, addin, "B2", "111");
+			Create(excel, addin, "B4", "222");
+			Harness.Answer("Yes");
+			Harness.Click(addin, "adxCommandBarButtonLink");
+			Harness.Answer("OK");
+			Assert.True(Harness.Click(addin, "adxCommandBarButtonLink"));
+			Assert.Equal(Up, Button(addin, "adxCommandBarButtonLink").State);
+			excel.Click(other);
+			Assert.Equal("$B$2", other.LinkedCell);
+			Assert.Equal("111", Barcode(other).Value);
 		});
 	}
 }

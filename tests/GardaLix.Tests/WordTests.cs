@@ -146,5 +146,19 @@ namespace GardaLix.Tests
 				Assert.True(Harness.Click(addin, "adxCommandBarButtonCreate"));
 			});
 		}
+
+		[Fact]
+		public void CreateWithNoDocumentLeavesClicksOnBarcodesHandled()
+		{
+			WordApplication word = new WordApplication();
+			Harness.Run(word, addin =>
+			{
+				Harness.Click(addin, "adxCommandBarButtonCreate");
+				WordDocument doc = word.OpenDocument("x");
+				WordShape shp = doc.AddShape("BarcodeMaker.QuadeTiaXCtrl.1");
+				word.ClickShape(1);
+				Assert.Same(shp.Object, Current(addin));
+			});
+		}
 	}
 }

@@ -97,6 +97,8 @@ namespace OfficeStandIn
         internal Dictionary<(int, int), ExcelCell> Cells = new Dictionary<(int, int), ExcelCell>();
         internal readonly Dictionary<int, double> ColumnWidths = new Dictionary<int, double>(), RowHeights = new Dictionary<int, double>();
         public readonly List<ExcelOLEObject> Objects = new List<ExcelOLEObject>();
+        // The one control class that can be inserted; any other is refused.
+        public string InsertableProgId = "BarcodeMaker.QuadeTiaXCtrl.1";
 
         internal ExcelWorksheet(ExcelApplication app) { App = app; }
 
@@ -107,7 +109,7 @@ namespace OfficeStandIn
         public Excel.OLEObject Add(object ClassType, object Filename, object Link, object DisplayAsIcon, object IconFileName,
             object IconIndex, object IconLabel, object Left, object Top, object Width, object Height)
         {
-            if ((ClassType as string) != "BarcodeMaker.QuadeTiaXCtrl.1")
+            if ((ClassType as string) != InsertableProgId)
                 throw new COMException("Cannot insert object.", unchecked((int)0x800A03EC));
             ExcelOLEObject obj = new ExcelOLEObject(App, (string)ClassType,
                 Convert.ToDouble(Left), Convert.ToDouble(Top), Convert.ToDouble(Width), Convert.ToDouble(Height));
