@@ -187,5 +187,22 @@ namespace GardaLix.Tests
 			Assert.Equal("$B$2", other.LinkedCell);
 			Assert.Equal("111", Barcode(other).Value);
 		});
+
+		[Fact]
+		public void InExcel2000ClicksOnTheSheetAreHandledOnlyWhileTheActiveXBarIsShown()
+		{
+			ExcelApplication excel = new ExcelApplication { Version = "9.0" };
+			Harness.Run(excel, addin =>
+			{
+				ExcelOLEObject first = Create(excel, addin, "C4", "ZX-81"), second = Create(excel, addin, "E6", "C64");
+				Barcode(first).Symbology = 5;
+				excel.Click(first);
+				Assert.Same(Barcode(first), Harness.Get<object>(addin, "CurrentBarcode"));
+				Assert.Equal("Code 93", List(addin, "adxCommandBarDropDownListSym").Text);
+				Assert.True(Harness.Click(addin, "adxCommandBarButtonAbout"));
+				excel.Click(second);
+				Assert.Same(Barcode(first), Harness.Get<object>(addin, "CurrentBarcode"));
+			});
+		}
 	}
 }

@@ -1,9 +1,11 @@
-// Stand-in for an Office application's command bars (Microsoft.Office.Core), in memory.
+// Stand-in for an Office application's command bars (Microsoft.Office.Core), in memory; each bar keeps its floating
+// window (class "MsoCommandBar", the bar's name) in the user32 stand-in, visible while the bar is.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using Office = Microsoft.Office.Core;
 
 namespace OfficeStandIn
@@ -42,15 +44,40 @@ namespace OfficeStandIn
 			Controls = new ControlsImpl(this, null);
 		}
 
-		public string Name { get; set; }
-		public bool Visible { get; set; }
+		string name;
+		bool visible;
+
+		public string Name
+		{
+			get => name;
+			set { Window(false); name = value; Window(visible); }
+		}
+
+		public bool Visible
+		{
+			get => visible;
+			set { visible = value; Window(value); }
+		}
+
+		[DllImport("user32")]
+		static extern IntPtr StandInWindow(string cls, string title, int visible);
+
+		void Window(bool shown)
+		{
+			if (name != null)
+				StandInWindow("MsoCommandBar", name, shown ? 1 : 0);
+		}
 		public ControlsImpl Controls { get; }
 		Office.CommandBarControls Office.CommandBar.Controls => Controls;
 
 		public Office.CommandBarControl FindControl(object Type = null, object Id = null, object Tag = null, object Visible = null, object Recursive = null) =>
 			Controls.Find(Type, Id, Tag, Visible, Recursive is bool r && r);
 
-		public void Delete() => Owner.Bars.Remove(this);
+		public void Delete()
+		{
+			Window(false);
+			Owner.Bars.Remove(this);
+		}
 	}
 
 	public class ControlsImpl : Office.CommandBarControls
