@@ -28,6 +28,20 @@ namespace GardaLix.Tests
 				Directory.Delete(access.AddinsFolder, true);
 		}
 
+		// Connects in a new Access, runs the job, shuts Access down and cleans up.
+		static void Run(System.Action<AccessApplication, AddinModule> job)
+		{
+			AccessApplication access = NewAccess();
+			try
+			{
+				Harness.Run(access, addin => job(access, addin));
+			}
+			finally
+			{
+				CleanUp(access);
+			}
+		}
+
 		[Fact]
 		public void StartUpWritesTheWizardKeysAndCopiesTheDatabaseOnce()
 		{
@@ -60,86 +74,56 @@ namespace GardaLix.Tests
 		}
 
 		[Fact]
-		public void OpeningADatabaseCachesTheAddin()
+		public void OpeningADatabaseCachesTheAddin() => Run((access, addin) =>
 		{
-			AccessApplication access = NewAccess();
-			AddinModule addin = Harness.Connect(access);
-			try
-			{
-				Assert.Null(access.CachedAddin);
-				access.OpenDatabase("Orders.mdb");
-				Assert.Same(addin, access.CachedAddin);
-				Assert.Single(access.ReferencedFiles);
-			}
-			finally
-			{
-				access.Shutdown();
-				CleanUp(access);
-			}
-		}
+			Assert.Null(access.CachedAddin);
+			access.OpenDatabase("Orders.mdb");
+			Assert.Same(addin, access.CachedAddin);
+			Assert.Single(access.ReferencedFiles);
+		});
 
 		[Fact]
-		public void CreateThenPlacingAControlGivesABarcodeWithTheToolbarsSymbologyAndTheAccessBit()
+		public void CreateThenPlacingAControlGivesABarcodeWithTheToolbarsSymbologyAndTheAccessBit() => Run((access, addin) =>
 		{
-			AccessApplication access = NewAccess();
-			AddinModule addin = Harness.Connect(access);
-			try
-			{
-				access.OpenDatabase("Orders.mdb");
-				access.OpenForm("Labels");
-				Harness.Change(addin, "adxCommandBarDropDownListSym", "Code 93");
-				Harness.Click(addin, "adxCommandBarButtonCreate");
-				Assert.False(Harness.Get<ADXCommandBarButton>(addin, "adxCommandBarButtonCreate").Visible);
-				QuadeTiaXClass first = (QuadeTiaXClass)access.PlaceControl().Object;
-				Assert.Equal(5, first.Symbology);
-				Assert.Equal(0x4400000u, first.dwReserved);
-				// The Toolbox button copied onto the bar places the next one; the wizard applies the toolbar only once.
-				Office.CommandBar bar = (Office.CommandBar)Harness.Get<ADXCommandBar>(addin, "adxWBCCommandBar").CommandBarObj;
-				Assert.True(((ButtonImpl)bar.FindControl(Office.MsoControlType.msoControlButton, 642, null, null, null)).UserClick());
-				AccessControl second = access.PlaceControl();
-				QuadeTiaXClass bc = (QuadeTiaXClass)second.Object;
-				Assert.Equal(5, bc.Symbology);
-				bc.Symbology = 1;
-				Harness.Call(addin, "AccessCreateCallback", second.Name);
-				Assert.Equal(1, bc.Symbology);
-				Assert.Equal("Code 3 of 9 Full ASCII", Harness.Get<ADXCommandBarDropDownList>(addin, "adxCommandBarDropDownListSym").Text);
-				Assert.Equal(0x4400000u, bc.dwReserved);
-			}
-			finally
-			{
-				access.Shutdown();
-				CleanUp(access);
-			}
-		}
+			access.OpenDatabase("Orders.mdb");
+			access.OpenForm("Labels");
+			Harness.Change(addin, "adxCommandBarDropDownListSym", "Code 93");
+			Harness.Click(addin, "adxCommandBarButtonCreate");
+			Assert.False(Harness.Get<ADXCommandBarButton>(addin, "adxCommandBarButtonCreate").Visible);
+			QuadeTiaXClass first = (QuadeTiaXClass)access.PlaceControl().Object;
+			Assert.Equal(5, first.Symbology);
+			Assert.Equal(0x4400000u, first.dwReserved);
+			// The Toolbox button copied onto the bar places the next one; the wizard applies the toolbar only once.
+			Office.CommandBar bar = (Office.CommandBar)Harness.Get<ADXCommandBar>(addin, "adxWBCCommandBar").CommandBarObj;
+			Assert.True(((ButtonImpl)bar.FindControl(Office.MsoControlType.msoControlButton, 642, null, null, null)).UserClick());
+			AccessControl second = access.PlaceControl();
+			QuadeTiaXClass bc = (QuadeTiaXClass)second.Object;
+			Assert.Equal(5, bc.Symbology);
+			bc.Symbology = 1;
+			Harness.Call(addin, "AccessCreateCallback", second.Name);
+			Assert.Equal(1, bc.Symbology);
+			Assert.Equal("Code 3 of 9 Full ASCII", Harness.Get<ADXCommandBarDropDownList>(addin, "adxCommandBarDropDownListSym").Text);
+			Assert.Equal(0x4400000u, bc.dwReserved);
+		});
 
 		[Fact]
-		public void AClickSelectsAFormsBarcode()
+		public void AClickSelectsAFormsBarcode() => Run((access, addin) =>
 		{
-			AccessApplication access = NewAccess();
-			AddinModule addin = Harness.Connect(access);
-			try
-			{
-				AccessForm form = access.OpenForm("Labels");
-				QuadeTiaXClass bc = new QuadeTiaXClass { Symbology = 1 }, other = new QuadeTiaXClass();
-				AccessControl control = new AccessControl("ActiveXCtl0", bc), otherControl = new AccessControl("ActiveXCtl1", other);
-				form.Controls.Add(control);
-				form.Controls.Add(otherControl);
-				access.OpenForm("Other");
-				access.ClickControl(form, control);
-				Assert.Same(bc, Harness.Get<object>(addin, "CurrentBarcode"));
-				Assert.Equal("Code 3 of 9 Full ASCII", Harness.Get<ADXCommandBarDropDownList>(addin, "adxCommandBarDropDownListSym").Text);
-				// Edit activates it in place; while it is UI-active a click selects nothing else.
-				Harness.Click(addin, "adxCommandBarButtonEdit");
-				Assert.True(bc.UIActive());
-				access.ClickControl(form, otherControl);
-				Assert.Same(bc, Harness.Get<object>(addin, "CurrentBarcode"));
-			}
-			finally
-			{
-				access.Shutdown();
-				CleanUp(access);
-			}
-		}
+			AccessForm form = access.OpenForm("Labels");
+			QuadeTiaXClass bc = new QuadeTiaXClass { Symbology = 1 }, other = new QuadeTiaXClass();
+			AccessControl control = new AccessControl("ActiveXCtl0", bc), otherControl = new AccessControl("ActiveXCtl1", other);
+			form.Controls.Add(control);
+			form.Controls.Add(otherControl);
+			access.OpenForm("Other");
+			access.ClickControl(form, control);
+			Assert.Same(bc, Harness.Get<object>(addin, "CurrentBarcode"));
+			Assert.Equal("Code 3 of 9 Full ASCII", Harness.Get<ADXCommandBarDropDownList>(addin, "adxCommandBarDropDownListSym").Text);
+			// Edit activates it in place; while it is UI-active a click selects nothing else.
+			Harness.Click(addin, "adxCommandBarButtonEdit");
+			Assert.True(bc.UIActive());
+			access.ClickControl(form, otherControl);
+			Assert.Same(bc, Harness.Get<object>(addin, "CurrentBarcode"));
+		});
 
 		[Fact]
 		public void EditBeforeAnyClickLeavesTheQueryBarcodeForShutdown()
