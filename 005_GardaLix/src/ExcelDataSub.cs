@@ -417,25 +417,25 @@ namespace GardaLix
           {
             bCheck = false;
             bShowCheck = false;
-            sFormula = sFormula.Replace(",FALSE,FALSE)", "");
+            sFormula = sFormula.Substring(0, sFormula.Length - ",FALSE,FALSE)".Length);
           }
           if (sFormula.EndsWith(",FALSE,TRUE)"))
           {
             bCheck = false;
             bShowCheck = true;
-            sFormula = sFormula.Replace(",FALSE,TRUE)", "");
+            sFormula = sFormula.Substring(0, sFormula.Length - ",FALSE,TRUE)".Length);
           }
           if (sFormula.EndsWith(",TRUE,FALSE)"))
           {
             bCheck = true;
             bShowCheck = false;
-            sFormula = sFormula.Replace(",TRUE,FALSE)", "");
+            sFormula = sFormula.Substring(0, sFormula.Length - ",TRUE,FALSE)".Length);
           }
           if (sFormula.EndsWith(",TRUE,TRUE)"))
           {
             bCheck = true;
             bShowCheck = true;
-            sFormula = sFormula.Replace(",TRUE,TRUE)", "");
+            sFormula = sFormula.Substring(0, sFormula.Length - ",TRUE,TRUE)".Length);
           }
           
           //// Strip and convert the symbol number
@@ -452,18 +452,20 @@ namespace GardaLix
           //// The VALUE/Data will now be between the function open braket and the last comma
           sVal  = sFormula.Substring(0, sFormula.LastIndexOf(","));
 
-          //// See if we are wrapped in quotes or not
-          bWrapValWithQuotes = sVal.EndsWith("\"");
+          //// See if we are wrapped in quotes or not: a string literal starts and ends with a
+          //// quote and holds only escaped (doubled) quotes between them
+          bWrapValWithQuotes = sVal.Length > 1 && sVal.StartsWith("\"") && sVal.EndsWith("\"")
+            && sVal.Substring(1, sVal.Length - 2).Replace("\"\"", "").IndexOf('"') < 0;
 
-          // A quoted value such as "A""B" becomes A"B: escaped quotes are collapsed, then the
-          // outer quotes removed.
+          // A quoted value such as "A""B" becomes A"B: the outer quotes are removed, then escaped
+          // quotes collapsed.
           if (bWrapValWithQuotes)
           {
-            //// Convert double quotes (escaped) back to single
-            sVal = sVal.Replace("\"\"", "\"");
-            
             //// Strip the enclosing quotes from around the data
             sVal = sVal.Substring(1,sVal.Length-2);
+
+            //// Convert double quotes (escaped) back to single
+            sVal = sVal.Replace("\"\"", "\"");
           }
 
           bret = true;
