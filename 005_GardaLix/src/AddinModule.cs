@@ -1094,8 +1094,11 @@ namespace GardaLix {
                 // in the caption size and in GetCurrentBarcodeExtents.
                 const int nScaleFactor = 20;
                 if (this.adxCommandBarComboBoxSize.Enabled) {
-                    short nPtSize = (short)Convert.ToInt32(this.adxCommandBarComboBoxSize.Text);
-                    curBc.Size = (short)(nPtSize* nScaleFactor);
+                    // Unparsable size text leaves the barcode's size as it is instead of aborting
+                    // SetBarcode.
+                    int nPtSize;
+                    if (int.TryParse(this.adxCommandBarComboBoxSize.Text, out nPtSize))
+                        curBc.Size = (short)(nPtSize* nScaleFactor);
                 }
 
                 if (this.adxCommandBarDropDownListRes.Enabled){
@@ -1876,6 +1879,7 @@ namespace GardaLix {
                                 // The first insertion failure hides the progress dialog, shows a
                                 // message and leaves the loop. Barcodes already placed stay on the sheet.
                                 dlg.Hide();
+                                dlg.Dispose();
                                 string str1=Properties.Resources.ResourceManager.GetString("PromptNoData");
 								MessageBox.Show(str1, gcs_Pelmevia_BarcodeMaker, MessageBoxButtons.OK);
 								return;
@@ -1891,6 +1895,7 @@ namespace GardaLix {
 					GC.WaitForPendingFinalizers();
 
 					dlg.Hide();
+					dlg.Dispose();
 					
 					if ( OLEObj != null)
 					{
@@ -2252,6 +2257,7 @@ namespace GardaLix {
                 }
                 this.bLock_OnAccessMouseClick = false;
             } catch (Exception) {
+                this.bLock_OnAccessMouseClick = false;
             }
         }
 
@@ -3529,7 +3535,7 @@ namespace GardaLix {
                     while ( myEnum.Current != null )
                     {
                         Excel.Range cell=(Excel.Range)myEnum.Current;
-						string sValue=(string)cell.Value;
+						string sValue=Convert.ToString(cell.Value);
                         string sFont=(string)cell.Font.Name;
                         // A cell that still uses a PELMEVIA font but whose value has been cleared goes
                         // back to the system default font. Only the first 501 selected cells are

@@ -42,9 +42,10 @@ namespace GardaLix
 
       int dwReserved_RESERVED = 0x400000;
 
+      SeldeZa.QuadeTiaX xlBC = null;
       try
       {
-        SeldeZa.QuadeTiaX xlBC = new SeldeZa.QuadeTiaXClass();
+        xlBC = new SeldeZa.QuadeTiaXClass();
         xlBC.Activate();
         xlBC.Value = (string)inputValue;
         xlBC.Symbology = (short)nSymbology;
@@ -87,7 +88,9 @@ namespace GardaLix
       catch (System.Exception excep)
       {
         // Any failure in creating or setting up the control is shown to the user and the function
-        // still returns an empty string.
+        // still returns an empty string. A control already created is released here too.
+        if (xlBC != null)
+          Marshal.ReleaseComObject(xlBC);
         System.Windows.Forms.MessageBox.Show("Exception thrown in TranslateBC()\n\n" + excep.Message );
       }
 
