@@ -133,6 +133,11 @@ namespace GardaLix.Tests
 				Assert.Equal(ADXMsoButtonState.msoButtonUp, Button(addin, "adxCommandBarFontwareButtonShowCaption").State);
 				excel.SendKeys("{DEL}", true);
 				Assert.Equal(System.Drawing.SystemFonts.DefaultFont.Name, excel.Range("B2").Font.Name);
+				// A number in the selection does not stop the check before a cleared barcode cell.
+				excel.Range("B3").Value = "7";
+				excel.Select("B2:B4");
+				excel.Range("B4").Value = null;
+				Assert.Equal(System.Drawing.SystemFonts.DefaultFont.Name, excel.Range("B4").Font.Name);
 			});
 		}
 
@@ -210,6 +215,7 @@ namespace GardaLix.Tests
 		[InlineData("=PelmeviaBCString(A1,4,FALSE,TRUE)", "A1", 4, false, true, false)]
 		[InlineData("=GardaLix.ExcelUDF.PelmeviaBCString(\"x\",16,TRUE,FALSE)", "x", 16, true, false, true)]
 		[InlineData("=PelmeviaBCString(\"7\",1,TRUE,TRUE)", "7", 1, true, true, true)]
+		[InlineData("=PelmeviaBCString(A1&\"x\",11,FALSE,FALSE)", "A1&\"x\"", 11, false, false, false)]
 		public void GetParamsSplitsTheFormula(string formula, string val, int sym, bool check, bool show, bool quoted)
 		{
 			string v = null;
