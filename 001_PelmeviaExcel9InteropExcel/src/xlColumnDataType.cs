@@ -1,0 +1,16 @@
+namespace Pelmevia.Excel9.Interop.Excel
+{
+    public enum xlColumnDataType
+    {
+        xlGeneralFormat = 1,
+        xlTextFormat = 2,
+        xlMDYFormat = 3,
+        xlDMYFormat = 4,
+        xlYMDFormat = 5,
+        xlMYDFormat = 6,
+        xlDYMFormat = 7,
+        xlYDMFormat = 8,
+        xlSkipColumn = 9,
+        xlEMDFormat = 10,
+    }
+}
