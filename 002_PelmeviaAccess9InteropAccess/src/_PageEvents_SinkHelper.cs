@@ -28,38 +28,38 @@ namespace Pelmevia.Access9.Interop.Access{
 			}
 		}
 
-		public void DblClick(ref short a)
+		public void DblClick(ref short Cancel)
 		{
 			if (m_DblClickDelegate != null)
 			{
 				// The handler receives this argument as out, so it must assign it, and whatever it
 				// writes replaces the caller's value; the incoming value is never seen by the
 				// handler.
-				m_DblClickDelegate(out a);
+				m_DblClickDelegate(out Cancel);
 			}
 		}
 
-		public void MouseDown(ref short a, ref short b, ref float c, ref float d)
+		public void MouseDown(ref short Button, ref short Shift, ref float X, ref float Y)
 		{
 			if (m_MouseDownDelegate != null)
 			{
-				m_MouseDownDelegate(ref a, ref b, ref c, ref d);
+				m_MouseDownDelegate(ref Button, ref Shift, ref X, ref Y);
 			}
 		}
 
-		public void MouseMove(ref short a, ref short b, ref float c, ref float d)
+		public void MouseMove(ref short Button, ref short Shift, ref float X, ref float Y)
 		{
 			if (m_MouseMoveDelegate != null)
 			{
-				m_MouseMoveDelegate(ref a, ref b, ref c, ref d);
+				m_MouseMoveDelegate(ref Button, ref Shift, ref X, ref Y);
 			}
 		}
 
-		public void MouseUp(ref short a, ref short b, ref float c, ref float d)
+		public void MouseUp(ref short Button, ref short Shift, ref float X, ref float Y)
 		{
 			if (m_MouseUpDelegate != null)
 			{
-				m_MouseUpDelegate(ref a, ref b, ref c, ref d);
+				m_MouseUpDelegate(ref Button, ref Shift, ref X, ref Y);
 			}
 		}
 
