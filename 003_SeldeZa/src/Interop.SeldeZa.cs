@@ -13,7 +13,7 @@ namespace SeldeZa
     public sealed class _DQuadeTiaXEvents_SinkHelper : _DQuadeTiaXEvents
     {
         public int m_dwCookie;
-        internal _DQuadeTiaXEvents_SinkHelper() : base()
+        internal _DQuadeTiaXEvents_SinkHelper()
         {
             // Zero means not yet advised. It is replaced by the cookie the connection point
             // returns.

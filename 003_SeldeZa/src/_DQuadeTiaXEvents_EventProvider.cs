@@ -15,14 +15,10 @@ namespace SeldeZa
 
         private void Init()
         {
-            IConnectionPoint pCP = null;
-            Guid tmp = new Guid(new byte[] { 
-                0x6c, 150, 1, 140, 0x77, 0x88, 0x76, 0x4f, 0x9f, 0xd3, 0xa1, 0xae, 0x2c, 0x8e, 0xb1, 0xae
-             });
+            Guid eventsIid = typeof(_DQuadeTiaXEvents).GUID;
             // Throws if the control has no connection point for this interface ID;
             // m_ConnectionPoint stays null until then.
-            this.m_ConnectionPointContainer.FindConnectionPoint(ref tmp, out pCP);
-            this.m_ConnectionPoint = (IConnectionPoint) pCP;
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref eventsIid, out this.m_ConnectionPoint);
             this.m_aEventSinkHelpers = new ArrayList();
         }
 
