@@ -207,7 +207,7 @@ namespace GardaLix {
         private AddinExpress.MSO.ADXCommandBarButton adxCommandBarButtonPaint;
         private AddinExpress.MSO.ADXCommandBarButton adxCommandBarButtonEdit;
         private AddinExpress.MSO.ADXCommandBarButton adxCommandBarButtonCreate;
-        private AddinExpress.MSO.ADXCommandBarButton adxCommandBarButtonAbout;
+        private AddinExpress.MSO.ADXCommandBarButton adxCommandBarButtonSwitchToFonts;
         private AddinExpress.MSO.ADXAccessAppEvents adxAccessEvents;
         private AddinExpress.MSO.ADXExcelAppEvents adxExcelEvents;
         private AddinExpress.MSO.ADXWordAppEvents adxWordEvents;
@@ -226,7 +226,7 @@ namespace GardaLix {
         private AddinExpress.MSO.ADXCommandBarButton adxCommandBarFontwareButtonFormatPainter;
         private AddinExpress.MSO.ADXCommandBarButton adxCommandBarFontwareButtonUndo;
         private AddinExpress.MSO.ADXCommandBarButton adxCommandBarFontwareButtonBarcodeIt;
-        private AddinExpress.MSO.ADXCommandBarButton adxCommandBarFontwareButton1;
+        private AddinExpress.MSO.ADXCommandBarButton adxCommandBarFontwareButtonSwitchToActiveX;
 
         private Pelmevia.Hooks.MouseActivityHook m_mouseHook;
         private bool bInSelChange;
@@ -276,7 +276,7 @@ namespace GardaLix {
 			this.adxCommandBarButtonPaint = new AddinExpress.MSO.ADXCommandBarButton(this.components);
 			this.adxCommandBarButtonEdit = new AddinExpress.MSO.ADXCommandBarButton(this.components);
 			this.adxCommandBarButtonCreate = new AddinExpress.MSO.ADXCommandBarButton(this.components);
-			this.adxCommandBarButtonAbout = new AddinExpress.MSO.ADXCommandBarButton(this.components);
+			this.adxCommandBarButtonSwitchToFonts = new AddinExpress.MSO.ADXCommandBarButton(this.components);
 			this.adxAccessEvents = new AddinExpress.MSO.ADXAccessAppEvents(this.components);
 			this.adxExcelEvents = new AddinExpress.MSO.ADXExcelAppEvents(this.components);
 			this.adxWordEvents = new AddinExpress.MSO.ADXWordAppEvents(this.components);
@@ -295,7 +295,7 @@ namespace GardaLix {
 			this.adxCommandBarFontwareButtonFormatPainter = new AddinExpress.MSO.ADXCommandBarButton(this.components);
 			this.adxCommandBarFontwareButtonUndo = new AddinExpress.MSO.ADXCommandBarButton(this.components);
 			this.adxCommandBarFontwareButtonBarcodeIt = new AddinExpress.MSO.ADXCommandBarButton(this.components);
-			this.adxCommandBarFontwareButton1 = new AddinExpress.MSO.ADXCommandBarButton(this.components);
+			this.adxCommandBarFontwareButtonSwitchToActiveX = new AddinExpress.MSO.ADXCommandBarButton(this.components);
 			// 
 			// adxWBCCommandBar
 			// 
@@ -312,7 +312,7 @@ namespace GardaLix {
 			this.adxWBCCommandBar.Controls.Add(this.adxCommandBarButtonPaint);
 			this.adxWBCCommandBar.Controls.Add(this.adxCommandBarButtonEdit);
 			this.adxWBCCommandBar.Controls.Add(this.adxCommandBarButtonCreate);
-			this.adxWBCCommandBar.Controls.Add(this.adxCommandBarButtonAbout);
+			this.adxWBCCommandBar.Controls.Add(this.adxCommandBarButtonSwitchToFonts);
 			this.adxWBCCommandBar.Description = "Pelmevia BarcodeMaker Toolbar";
 			this.adxWBCCommandBar.Position = AddinExpress.MSO.ADXMsoBarPosition.msoBarTop;
 			this.adxWBCCommandBar.Protection = AddinExpress.MSO.ADXMsoBarProtection.msoBarNoVerticalDock;
@@ -494,19 +494,19 @@ namespace GardaLix {
 			this.adxCommandBarButtonCreate.UpdateCounter = 10;
 			this.adxCommandBarButtonCreate.Click += new AddinExpress.MSO.ADXClick_EventHandler(this.adxCommandBarButtonCreate_Click);
 			// 
-			// adxCommandBarButtonAbout
+			// adxCommandBarButtonSwitchToFonts
 			// 
-			this.adxCommandBarButtonAbout.Caption = "Switch to Fonts";
-			this.adxCommandBarButtonAbout.ControlTag = "2619ac7e-a0e3-4650-a110-d207fbbd6a9e";
-			this.adxCommandBarButtonAbout.DescriptionText = "About";
-			this.adxCommandBarButtonAbout.Image = 0;
-			this.adxCommandBarButtonAbout.ImageList = this.WBCimageList;
-			this.adxCommandBarButtonAbout.ImageTransparentColor = System.Drawing.Color.Transparent;
-			this.adxCommandBarButtonAbout.Style = AddinExpress.MSO.ADXMsoButtonStyle.msoButtonIconAndCaption;
-			this.adxCommandBarButtonAbout.Temporary = true;
-			this.adxCommandBarButtonAbout.TooltipText = "Switch to Pelmevia BarcodeMaker Fonts toolbar.";
-			this.adxCommandBarButtonAbout.UpdateCounter = 12;
-			this.adxCommandBarButtonAbout.Click += new AddinExpress.MSO.ADXClick_EventHandler(this.adxCommandBarButtonAbout_Click);
+			this.adxCommandBarButtonSwitchToFonts.Caption = "Switch to Fonts";
+			this.adxCommandBarButtonSwitchToFonts.ControlTag = "2619ac7e-a0e3-4650-a110-d207fbbd6a9e";
+			this.adxCommandBarButtonSwitchToFonts.DescriptionText = "About";
+			this.adxCommandBarButtonSwitchToFonts.Image = 0;
+			this.adxCommandBarButtonSwitchToFonts.ImageList = this.WBCimageList;
+			this.adxCommandBarButtonSwitchToFonts.ImageTransparentColor = System.Drawing.Color.Transparent;
+			this.adxCommandBarButtonSwitchToFonts.Style = AddinExpress.MSO.ADXMsoButtonStyle.msoButtonIconAndCaption;
+			this.adxCommandBarButtonSwitchToFonts.Temporary = true;
+			this.adxCommandBarButtonSwitchToFonts.TooltipText = "Switch to Pelmevia BarcodeMaker Fonts toolbar.";
+			this.adxCommandBarButtonSwitchToFonts.UpdateCounter = 12;
+			this.adxCommandBarButtonSwitchToFonts.Click += new AddinExpress.MSO.ADXClick_EventHandler(this.adxCommandBarButtonSwitchToFonts_Click);
 			// 
 			// adxAccessEvents
 			// 
@@ -586,7 +586,7 @@ namespace GardaLix {
 			this.adxCommandBarFontware.Controls.Add(this.adxCommandBarFontwareButtonFormatPainter);
 			this.adxCommandBarFontware.Controls.Add(this.adxCommandBarFontwareButtonUndo);
 			this.adxCommandBarFontware.Controls.Add(this.adxCommandBarFontwareButtonBarcodeIt);
-			this.adxCommandBarFontware.Controls.Add(this.adxCommandBarFontwareButton1);
+			this.adxCommandBarFontware.Controls.Add(this.adxCommandBarFontwareButtonSwitchToActiveX);
 			this.adxCommandBarFontware.Description = "Fontware Excel Command Bar";
 			this.adxCommandBarFontware.Position = AddinExpress.MSO.ADXMsoBarPosition.msoBarTop;
 			this.adxCommandBarFontware.Protection = AddinExpress.MSO.ADXMsoBarProtection.msoBarNoVerticalDock;
@@ -751,18 +751,18 @@ namespace GardaLix {
 			this.adxCommandBarFontwareButtonBarcodeIt.UpdateCounter = 26;
 			this.adxCommandBarFontwareButtonBarcodeIt.Click += new AddinExpress.MSO.ADXClick_EventHandler(this.adxCommandBarFontwareButtonBarcodeIt_Click);
 			// 
-			// adxCommandBarFontwareButton1
+			// adxCommandBarFontwareButtonSwitchToActiveX
 			// 
-			this.adxCommandBarFontwareButton1.Caption = "Switch to ActiveX";
-			this.adxCommandBarFontwareButton1.ControlTag = "fa035b3f-e814-404c-86cc-555e2a005101";
-			this.adxCommandBarFontwareButton1.Image = 0;
-			this.adxCommandBarFontwareButton1.ImageList = this.WBCimageList;
-			this.adxCommandBarFontwareButton1.ImageTransparentColor = System.Drawing.Color.Transparent;
-			this.adxCommandBarFontwareButton1.Style = AddinExpress.MSO.ADXMsoButtonStyle.msoButtonIconAndCaption;
-			this.adxCommandBarFontwareButton1.Temporary = true;
-			this.adxCommandBarFontwareButton1.TooltipText = "Switch to Pelmevia BarcodeMaker ActiveX toolbar.";
-			this.adxCommandBarFontwareButton1.UpdateCounter = 31;
-			this.adxCommandBarFontwareButton1.Click += new AddinExpress.MSO.ADXClick_EventHandler(this.adxCommandBarFontwareButton1_Click);
+			this.adxCommandBarFontwareButtonSwitchToActiveX.Caption = "Switch to ActiveX";
+			this.adxCommandBarFontwareButtonSwitchToActiveX.ControlTag = "fa035b3f-e814-404c-86cc-555e2a005101";
+			this.adxCommandBarFontwareButtonSwitchToActiveX.Image = 0;
+			this.adxCommandBarFontwareButtonSwitchToActiveX.ImageList = this.WBCimageList;
+			this.adxCommandBarFontwareButtonSwitchToActiveX.ImageTransparentColor = System.Drawing.Color.Transparent;
+			this.adxCommandBarFontwareButtonSwitchToActiveX.Style = AddinExpress.MSO.ADXMsoButtonStyle.msoButtonIconAndCaption;
+			this.adxCommandBarFontwareButtonSwitchToActiveX.Temporary = true;
+			this.adxCommandBarFontwareButtonSwitchToActiveX.TooltipText = "Switch to Pelmevia BarcodeMaker ActiveX toolbar.";
+			this.adxCommandBarFontwareButtonSwitchToActiveX.UpdateCounter = 31;
+			this.adxCommandBarFontwareButtonSwitchToActiveX.Click += new AddinExpress.MSO.ADXClick_EventHandler(this.adxCommandBarFontwareButtonSwitchToActiveX_Click);
 			// 
 			// AddinModule
 			// 
@@ -1239,7 +1239,7 @@ namespace GardaLix {
                     // hidden.
                     this.adxWBCCommandBar.Visible = true;
                     this.adxCommandBarFontware.Visible = false;
-                    adxCommandBarButtonAbout.Visible = false;
+                    adxCommandBarButtonSwitchToFonts.Visible = false;
                 }
 			} catch (Exception exc) {
 
@@ -1395,7 +1395,7 @@ namespace GardaLix {
 		/// <summary>
 		/// Switching to the fonts bar first snapshots the ActiveX toolbar settings.
 		/// </summary>
-		private void adxCommandBarButtonAbout_Click(object sender) {
+		private void adxCommandBarButtonSwitchToFonts_Click(object sender) {
             try
             {
                 this.SaveToolbarState();
@@ -1817,7 +1817,7 @@ namespace GardaLix {
 					Excel.OLEObject OLEObj=null;
 
 					// Progress dialog
-					ProgressDialg dlg=new ProgressDialg();
+					ProgressDialog dlg=new ProgressDialog();
 					dlg.SetMax(rng.Count);
 					if ( bSingle == false)
 					{
@@ -2130,7 +2130,7 @@ namespace GardaLix {
                 this.SetCurrentBarcode(null);
         }
 
-		private void AccessSwichBarcodeCreate() {
+		private void AccessSwitchBarcodeCreate() {
 
             try {
                 Office.CommandBar cmdBar=(Office.CommandBar)adxWBCCommandBar.CommandBarObj;
@@ -2264,7 +2264,7 @@ namespace GardaLix {
 
         private void AccessCreate()
         {
-            this.AccessSwichBarcodeCreate();
+            this.AccessSwitchBarcodeCreate();
         }
 
 		private bool CreateAccessWizardsKeys(string sAddinDatabase) {
@@ -3201,7 +3201,7 @@ namespace GardaLix {
 			}
         }
 
-        private void adxCommandBarFontwareButton1_Click(object sender) {
+        private void adxCommandBarFontwareButtonSwitchToActiveX_Click(object sender) {
             try
             {
                 this.adxWBCCommandBar.Visible=true;

@@ -57,7 +57,7 @@ namespace GardaLix.Tests
 			excel.Select("D8");
 			excel.Click(400, 400);
 			Assert.True(Harness.Get<ADXCommandBar>(addin, "adxCommandBarFontware").Visible);
-			Assert.True(Harness.Click(addin, "adxCommandBarFontwareButton1"));
+			Assert.True(Harness.Click(addin, "adxCommandBarFontwareButtonSwitchToActiveX"));
 			Assert.True(Harness.Change(addin, "adxCommandBarDropDownListSym", "PostNet"));
 			Assert.False(Button(addin, "adxCommandBarButtonCaption").Enabled);
 			Assert.False(Button(addin, "adxCommandBarButtonCD").Enabled);
@@ -80,7 +80,7 @@ namespace GardaLix.Tests
 			excel.Range("B5").Value = "LINKED";
 			excel.Select("B5");
 			excel.Click(400, 400);
-			Harness.Click(addin, "adxCommandBarFontwareButton1");
+			Harness.Click(addin, "adxCommandBarFontwareButtonSwitchToActiveX");
 			Harness.Answer("OK");
 			Assert.True(Harness.Click(addin, "adxCommandBarButtonLink"));
 			Assert.Equal(Down, Button(addin, "adxCommandBarButtonLink").State);
@@ -142,7 +142,7 @@ namespace GardaLix.Tests
 			// Selected with the mouse: no barcode is current, and the bar is switched back from fonts to ActiveX.
 			excel.Select("A1:A21");
 			excel.Click(5, 5);
-			Harness.Click(addin, "adxCommandBarFontwareButton1");
+			Harness.Click(addin, "adxCommandBarFontwareButtonSwitchToActiveX");
 			Harness.Answer("Cancel");
 			Assert.True(Harness.Click(addin, "adxCommandBarButtonCreate"));
 			Assert.Empty(excel.Sheet.Objects);
@@ -170,7 +170,7 @@ namespace GardaLix.Tests
 			Harness.Answer("OK");
 			Assert.True(Harness.Click(addin, "adxCommandBarButtonCreate"));
 			Assert.Empty(excel.Sheet.Objects);
-			Assert.DoesNotContain(Application.OpenForms.OfType<ProgressDialg>(), f => f.Visible);
+			Assert.DoesNotContain(Application.OpenForms.OfType<ProgressDialog>(), f => f.Visible);
 		});
 
 		[Fact]
@@ -199,7 +199,7 @@ namespace GardaLix.Tests
 				excel.Click(first);
 				Assert.Same(Barcode(first), Harness.Get<object>(addin, "CurrentBarcode"));
 				Assert.Equal("Code 93", List(addin, "adxCommandBarDropDownListSym").Text);
-				Assert.True(Harness.Click(addin, "adxCommandBarButtonAbout"));
+				Assert.True(Harness.Click(addin, "adxCommandBarButtonSwitchToFonts"));
 				excel.Click(second);
 				Assert.Same(Barcode(first), Harness.Get<object>(addin, "CurrentBarcode"));
 			});

@@ -18,7 +18,7 @@ namespace GardaLix.Tests
 			try
 			{
 				AddinModule addin = Harness.Connect(excel);
-				Harness.Click(addin, "adxCommandBarButtonAbout");
+				Harness.Click(addin, "adxCommandBarButtonSwitchToFonts");
 				excel.Range("B2").Value = "12345";
 				excel.Range("B4").Value = "AB";
 				excel.Select("B2:B4");

@@ -5,13 +5,13 @@ using System.Windows.Forms;
 namespace GardaLix {
 	// Shows how far the creation of barcodes has come; Cancel sets bCancel, which the creating
 	// loop checks before each cell.
-	public class ProgressDialg : Form {
+	public class ProgressDialog : Form {
 		public bool bCancel = false;
 
 		private ProgressBar progressBar;
 		private Button buttonCancel;
 
-		public ProgressDialg() {
+		public ProgressDialog() {
 			Label label = new Label();
 			label.Text = Properties.Resources.CancelCreateBarcodes;
 			label.SetBounds(12, 12, 296, 20);
