@@ -828,16 +828,16 @@ namespace GardaLix {
             // Treats a missing snapshot as changed. Symbology is compared as a raw list index, not
             // a symbology number.
             bool bChange = this.prevState == null ||
-                (int)this.prevState.Symbology != this.adxCommandBarDropDownListSym.ListIndex ||
+                this.prevState.Symbology != this.adxCommandBarDropDownListSym.ListIndex ||
                 this.prevState.PointSize != this.adxCommandBarComboBoxSize.Text ||
-                (int)this.prevState.Resolution != (int)this.adxCommandBarDropDownListRes.ListIndex ||
+                this.prevState.Resolution != this.adxCommandBarDropDownListRes.ListIndex ||
                 this.prevState.bcwidth!= this.adxCommandBarComboBoxDensity.Text ||
-                this.prevState.bCaption != ((int)this.adxCommandBarButtonCaption.State == 
-                            (int)AddinExpress.MSO.ADXMsoButtonState.msoButtonDown) ||
-                this.prevState.bCheckDigit != ((int)this.adxCommandBarButtonCD.State == 
-                            (int)AddinExpress.MSO.ADXMsoButtonState.msoButtonDown) ||
-                this.prevState.bShowCheckDigit != ((int)this.adxCommandBarButtonSHCD.State == 
-                            (int)AddinExpress.MSO.ADXMsoButtonState.msoButtonDown);
+                this.prevState.bCaption != (this.adxCommandBarButtonCaption.State == 
+                            AddinExpress.MSO.ADXMsoButtonState.msoButtonDown) ||
+                this.prevState.bCheckDigit != (this.adxCommandBarButtonCD.State == 
+                            AddinExpress.MSO.ADXMsoButtonState.msoButtonDown) ||
+                this.prevState.bShowCheckDigit != (this.adxCommandBarButtonSHCD.State == 
+                            AddinExpress.MSO.ADXMsoButtonState.msoButtonDown);
             return bChange;
         }
 
@@ -854,16 +854,16 @@ namespace GardaLix {
                 this.prevState.Resolution = this.adxCommandBarDropDownListRes.ListIndex;
 
             if (this.adxCommandBarButtonCaption.Enabled)
-                this.prevState.bCaption =  (int)this.adxCommandBarButtonCaption.State == 
-                                (int)AddinExpress.MSO.ADXMsoButtonState.msoButtonDown;
+                this.prevState.bCaption =  this.adxCommandBarButtonCaption.State == 
+                                AddinExpress.MSO.ADXMsoButtonState.msoButtonDown;
 
             if (this.adxCommandBarButtonCD.Enabled)
-                this.prevState.bCheckDigit =  (int)this.adxCommandBarButtonCD.State == 
-                                (int)AddinExpress.MSO.ADXMsoButtonState.msoButtonDown;
+                this.prevState.bCheckDigit =  this.adxCommandBarButtonCD.State == 
+                                AddinExpress.MSO.ADXMsoButtonState.msoButtonDown;
 
             if (this.adxCommandBarButtonSHCD.Enabled)
-                this.prevState.bShowCheckDigit = (int)this.adxCommandBarButtonSHCD.State == 
-                                (int)AddinExpress.MSO.ADXMsoButtonState.msoButtonDown;
+                this.prevState.bShowCheckDigit = this.adxCommandBarButtonSHCD.State == 
+                                AddinExpress.MSO.ADXMsoButtonState.msoButtonDown;
 
             if (this.adxCommandBarComboBoxDensity.Enabled)
                 this.prevState.bcwidth = this.adxCommandBarComboBoxDensity.Text;
@@ -875,7 +875,7 @@ namespace GardaLix {
         {
             this.adxCommandBarDropDownListSym.ListIndex = this.prevState.Symbology;
             this.adxCommandBarComboBoxSize.Text = this.prevState.PointSize;
-            this.adxCommandBarDropDownListRes.ListIndex = (int)this.prevState.Resolution;
+            this.adxCommandBarDropDownListRes.ListIndex = this.prevState.Resolution;
 
             if (this.prevState.bCheckDigit)
                 this.adxCommandBarButtonCD.State = AddinExpress.MSO.ADXMsoButtonState.msoButtonDown;
@@ -1065,8 +1065,7 @@ namespace GardaLix {
 
         private void SetBarcode()
         {
-            string val= "";
-            SetBarcode(val, CurrentBarcode);
+            SetBarcode("", CurrentBarcode);
         }
 
         private void SetBarcode(string sValue, QuadeTiaX dispBarcode)
@@ -1104,13 +1103,13 @@ namespace GardaLix {
                 if (this.adxCommandBarDropDownListRes.Enabled){
                     // The 1-based ListIndex (High, Medium, Low) less 1 is the relative resolution,
                     // as SetToolBar adds 1 when reading it back.
-                    int nRelRes = (int)this.adxCommandBarDropDownListRes.ListIndex;
+                    int nRelRes = this.adxCommandBarDropDownListRes.ListIndex;
                     curBc.SetRelativeRes((uint)nRelRes - 1);
                 }
 
                 if (this.adxCommandBarComboBoxDensity.Enabled) {
                     // Unparsable density text falls back to 20 instead of aborting SetBarcode.
-                    float fWidth = (float)20.0;
+                    float fWidth = 20.0f;
                     try
                     {
                         fWidth=(float)Convert.ToDouble(this.adxCommandBarComboBoxDensity.Text);
@@ -1137,7 +1136,7 @@ namespace GardaLix {
                 {
                     curBc.Caption=2;
                     if ( this.m_bInCreate && this.CurrentBarcode != null)
-                        curBc.CaptionPtSize = (short)((this.CurrentBarcode.Size/2)/20);
+                        curBc.CaptionPtSize = (short)((this.CurrentBarcode.Size/2)/nScaleFactor);
                 }
                 else
                     curBc.Caption=0;
@@ -1292,8 +1291,7 @@ namespace GardaLix {
                 try
                 {
                     Access.Form form  = this.AccessApp.Forms[this.AccessApp.CurrentObjectName];
-                    Access._Control ctrl = null;
-                    ctrl=form.ActiveControl;
+                    Access._Control ctrl = form.ActiveControl;
                     if (ctrl.Object != null && ctrl.Object is QuadeTiaX )
                     {
                         bc = ctrl.Object as QuadeTiaX;
@@ -1309,8 +1307,7 @@ namespace GardaLix {
                 try
                 {
                     Access.Report report = this.AccessApp.Reports[this.AccessApp.CurrentObjectName];
-                    Access._Control ctrl = null;
-                    ctrl=report.ActiveControl;
+                    Access._Control ctrl = report.ActiveControl;
                     if (ctrl.Object != null &&  ctrl.Object is QuadeTiaX )
                     {
                         bc = ctrl.Object as QuadeTiaX;
@@ -1579,8 +1576,6 @@ namespace GardaLix {
                 {
                     System.Collections.IEnumerator e=this.WordApp.Selection.InlineShapes.GetEnumerator();
                     e.MoveNext();
-                    object anobj=e.Current;
-                    Type t=anobj.GetType();
                     Word.InlineShape sp=(Word.InlineShape)e.Current;
                     if ( sp.OLEFormat.ProgID == gcs_WBC_CONTROL_NAME )
                     {
@@ -1643,16 +1638,12 @@ namespace GardaLix {
 
 		private void WordCreate() {
 		    Word.Document doc = this.WordApp.ActiveDocument;
-			Word._Document _doc = (Word._Document)doc;
 
-			Word.Shapes shps = _doc.Shapes;
-
-            String sProgID=gcs_WBC_CONTROL_NAME;
-            Object oProgID=sProgID;
+            Object oProgID=gcs_WBC_CONTROL_NAME;
             
 			Word.Range rng = WordApp.Selection.Range;
             string sText = "";
-            if ( ((string)rng.Text) != null)
+            if ( rng.Text != null)
             {
                 sText=rng.Text;
                 // The Word range text can start with character 1, an object placeholder, and end
@@ -1669,18 +1660,17 @@ namespace GardaLix {
 			rng.Text ="";
 
 			Microsoft.VisualStudio.OLE.Interop.POINT rcsz=this.GetCurrentBarcodeExtents(sText);
-			Object vl = (Object)rng;
+			Object vl = rng;
 			// Adds a further 15 points on each axis around the measured extents for Word shapes.
 			// Mail merge uses the same padding.
 			rcsz.x+=15; rcsz.y+=15;
-            Type misObj = typeof(System.Reflection.Missing);
 
 			// The OLE control is added with the document in forms design mode. The mode is not
 			// switched back afterwards.
-			if ( _doc.FormsDesign == false)
-				_doc.ToggleFormsDesign();
+			if ( doc.FormsDesign == false)
+				doc.ToggleFormsDesign();
 
-            Word.InlineShape inlShp = _doc.InlineShapes.AddOLEControl(ref oProgID, ref vl);
+            Word.InlineShape inlShp = doc.InlineShapes.AddOLEControl(ref oProgID, ref vl);
 
 			((QuadeTiaX)inlShp.OLEFormat.Object).Activate();
 
@@ -1717,9 +1707,6 @@ namespace GardaLix {
 					{
 						System.Collections.IEnumerator myEnum=this.WordApp.Selection.InlineShapes.GetEnumerator();
 						myEnum.MoveNext();
-						object anobj=myEnum.Current;
-						Type t=anobj.GetType();
-						
 						Word.InlineShape sp=(Word.InlineShape)myEnum.Current;
 	                    if ( sp.OLEFormat.ProgID == gcs_WBC_CONTROL_NAME )
 	                    {
@@ -1761,9 +1748,6 @@ namespace GardaLix {
 
 			if ( ws == null )
 				return;
-
-			Excel.Workbook wb = this.ExcelApp.ActiveWorkbook;
-			Excel.Shapes shps = ((Excel._Worksheet)ws).Shapes;
 
 			
 			if ( ExcelApp.Selection is Excel.Range) {
@@ -1847,10 +1831,7 @@ namespace GardaLix {
 						{	
 							try
 							{
-                                string oleid=gcs_WBC_CONTROL_NAME;
-                                Object oclsname=oleid;
-
-								OLEObj=((Excel.OLEObjects)ws.OLEObjects(Type.Missing)).Add(oclsname, 
+								OLEObj=((Excel.OLEObjects)ws.OLEObjects(Type.Missing)).Add(gcs_WBC_CONTROL_NAME, 
                                     Type.Missing, Type.Missing, Type.Missing, Type.Missing, 
                                     Type.Missing, Type.Missing, cel.Left, cel.Top, rcsz.x, rcsz.y);
 								
@@ -1929,8 +1910,8 @@ namespace GardaLix {
                     VBIDE.VBComponent comp= (VBIDE.VBComponent)myEnum.Current;
                     for (int i = 1; i < comp.CodeModule.CountOfLines;)
                     {
-                        VBIDE.vbext_ProcKind aBool;
-                        string sline = comp.CodeModule.get_ProcOfLine(i, out aBool);
+                        VBIDE.vbext_ProcKind procKind;
+                        string sline = comp.CodeModule.get_ProcOfLine(i, out procKind);
                         if (sline == macroname)
                         {
                             bexists = true;
@@ -1942,11 +1923,10 @@ namespace GardaLix {
                 }
                 if (bexists == false)
                 {
-                    Excel.Workbook WorkBk=Workbook;
                     // The function is added only when no component already has a procedure with
                     // the macro name. A reference to the control's file in the add-in folder is
                     // then added unless one with that exact path exists.
-                    VBIDE.VBComponent vbcmp=WorkBk.VBProject.VBComponents.Add(VBIDE.vbext_ComponentType.vbext_ct_StdModule);
+                    VBIDE.VBComponent vbcmp=Workbook.VBProject.VBComponents.Add(VBIDE.vbext_ComponentType.vbext_ct_StdModule);
                     // This VBA function is the worksheet form of the font translation. It maps
                     // Check_Digit to CheckSum 1 or 0 and returns the translated string. On error
                     // it shows a message box.
@@ -2013,11 +1993,11 @@ namespace GardaLix {
                 VBIDE.VBComponent comp= (VBIDE.VBComponent)myEnum.Current;
                 for (int i = 1; i < comp.CodeModule.CountOfLines; )
                 {
-                    VBIDE.vbext_ProcKind aBool;
-                    string sline = comp.CodeModule.get_ProcOfLine(i, out aBool);
+                    VBIDE.vbext_ProcKind procKind;
+                    string sline = comp.CodeModule.get_ProcOfLine(i, out procKind);
                     if (sline == "CacheQuadeTiaObject")
                     {
-                        int count = comp.CodeModule.get_ProcCountLines(sline, aBool);
+                        int count = comp.CodeModule.get_ProcCountLines(sline, procKind);
                         comp.CodeModule.DeleteLines(i, count);
                         break;
                     }
@@ -2034,11 +2014,11 @@ namespace GardaLix {
                 for (int i = 1; i < comp.CodeModule.CountOfLines; )
                 {
 
-                    VBIDE.vbext_ProcKind comonType;
-                    string sline = comp.CodeModule.get_ProcOfLine(i, out comonType);
+                    VBIDE.vbext_ProcKind procKind;
+                    string sline = comp.CodeModule.get_ProcOfLine(i, out procKind);
                     if (sline == "QuadeTiaUndoMacro")
                     {
-                        int count = comp.CodeModule.get_ProcCountLines(sline, comonType);
+                        int count = comp.CodeModule.get_ProcCountLines(sline, procKind);
                         // After DeleteLines, i still advances, so the line that moved up into the
                         // deleted position is not examined.
                         comp.CodeModule.DeleteLines(i, count);
@@ -2077,8 +2057,7 @@ namespace GardaLix {
                 {
                     Microsoft.VisualStudio.OLE.Interop.IOleObject oleObj = 
                                         (Microsoft.VisualStudio.OLE.Interop.IOleObject) CurrentBarcode;
-                    IntPtr zero=new IntPtr(0);
-				    oleObj.DoVerb(0, null, null, 0, zero, null);
+				    oleObj.DoVerb(0, null, null, 0, IntPtr.Zero, null);
                 }
                 catch (Exception){
                 }
@@ -2165,7 +2144,7 @@ namespace GardaLix {
                                         wbctrlToolbar.PasteFace();
                                         adxCommandBarButtonCreate.Visible = false;
                                         bFound = true;
-                                        ((Office.CommandBarButton)wbctrlToolbar).Execute();
+                                        wbctrlToolbar.Execute();
                                     }
                                 }
                             }
@@ -2270,16 +2249,12 @@ namespace GardaLix {
 		private bool CreateAccessWizardsKeys(string sAddinDatabase) {
             bool success=false;
 			try {
-                string subkey=gcs_HKLM_ACCWIZ_WBCX_CONTROL_QUADETIA;
                 // The same wizard entries are written under each Office version key, 9.0 to 12.0,
                 // so whichever Access version is installed finds them.
-                AddKeysToReg(subkey, sAddinDatabase);
-                subkey=gcs_HKLM_ACCWIZ_WBCX_CONTROL_QUADETIA_10;
-                AddKeysToReg(subkey, sAddinDatabase);
-                subkey=gcs_HKLM_ACCWIZ_WBCX_CONTROL_QUADETIA_11;
-				AddKeysToReg(subkey, sAddinDatabase);
-                subkey=gcs_HKLM_ACCWIZ_WBCX_CONTROL_QUADETIA_12;
-				AddKeysToReg(subkey, sAddinDatabase);
+                AddKeysToReg(gcs_HKLM_ACCWIZ_WBCX_CONTROL_QUADETIA, sAddinDatabase);
+                AddKeysToReg(gcs_HKLM_ACCWIZ_WBCX_CONTROL_QUADETIA_10, sAddinDatabase);
+				AddKeysToReg(gcs_HKLM_ACCWIZ_WBCX_CONTROL_QUADETIA_11, sAddinDatabase);
+				AddKeysToReg(gcs_HKLM_ACCWIZ_WBCX_CONTROL_QUADETIA_12, sAddinDatabase);
                 success=true;
 			} catch (Exception exc) {
                 System.Windows.Forms.MessageBox.Show("An error occurred in CreateAccessWizardsKeys() \n\n" + exc.Message );
@@ -2326,8 +2301,7 @@ namespace GardaLix {
 			try {
                 if (this.ExcelApp != null && this.ExcelApp.Version == "9.0")
                 {
-                    Excel.Workbook wb = this.ExcelApp.ActiveWorkbook;
-                    this.SetVBAMacro(wb, "PelmeviaBCString");
+                    this.SetVBAMacro(this.ExcelApp.ActiveWorkbook, "PelmeviaBCString");
                     success = true;
                 }
 			} catch (Exception exc) {
@@ -2344,11 +2318,10 @@ namespace GardaLix {
                 
                 if (key != null)
                 {
-                    // 3 matches AddinLoadBehaviors.loadOnStartupConnected. The value is written
-                    // only when it differs.
-                    if (3 != ((int)key.GetValue("LoadBehavior")))
+                    // The value is written only when it differs.
+                    if ((int)AddinLoadBehaviors.loadOnStartupConnected != ((int)key.GetValue("LoadBehavior")))
                     {
-                        key.SetValue("LoadBehavior", 3);
+                        key.SetValue("LoadBehavior", (int)AddinLoadBehaviors.loadOnStartupConnected);
                     }
                     key.Close();
                 }
@@ -2361,7 +2334,7 @@ namespace GardaLix {
 
 		private void AddKeysToReg(string sSubKey, string sAddinDatabase ) {
 			Registry.SetValue(sSubKey, "Default", "");
-			Registry.SetValue(sSubKey, "Can Edit", (Int32)1);
+			Registry.SetValue(sSubKey, "Can Edit", 1);
 			Registry.SetValue(sSubKey, "Description", "QuadeTia Wizard");
 			Registry.SetValue(sSubKey, "Function", "CreateBarcode");
 			Registry.SetValue(sSubKey, "Library", sAddinDatabase);
@@ -2370,7 +2343,6 @@ namespace GardaLix {
         private void CacheQuadeTiaObject()
         {
             object missing = Type.Missing;
-	        Access._Application app=this.AccessApp; 
 	        object thisobj = this;
 	        this.AccessApp.WizHook.Key=51488399;
 	        string sWizSetupAddinsFolder=this.AccessApp.WizHook.OfficeAddInDir();   
@@ -2385,7 +2357,7 @@ namespace GardaLix {
                 }
                 // The module passes itself as the first macro argument, so the database macro
                 // receives the add-in object.
-                app.Run("BFAddin.CacheQuadeTiaObject",   ref thisobj,  ref missing,  ref missing,  ref missing, 
+                this.AccessApp.Run("BFAddin.CacheQuadeTiaObject",   ref thisobj,  ref missing,  ref missing,  ref missing, 
                         ref missing,  ref missing,  ref missing,  ref missing,  ref missing,  ref missing,  
                         ref missing,  ref missing, ref missing,  ref missing, ref missing,  ref missing,  
                         ref missing,  ref missing,  ref missing,  ref missing,  ref missing,  ref missing,  
@@ -2600,9 +2572,9 @@ namespace GardaLix {
                             // For mail merge, sLink holds a data field name. Each record's field
                             // value becomes the barcode value and the shape is resized to fit. A
                             // shape whose field lookup throws is skipped and the loop moves on.
-                            object orgme=wbc.sLink;
-                            Word.MailMergeDataField dataField = doc.MailMerge.DataSource.DataFields.Item(ref orgme);
-                            wbc.Value = (string)dataField.Value;
+                            object fieldName=wbc.sLink;
+                            Word.MailMergeDataField dataField = doc.MailMerge.DataSource.DataFields.Item(ref fieldName);
+                            wbc.Value = dataField.Value;
                             Microsoft.VisualStudio.OLE.Interop.POINT rcsz=this.GetCurrentBarcodeExtents(wbc.Value);
                             rcsz.x+=15; rcsz.y+=15;
                             shp.Height = rcsz.y;
@@ -2628,9 +2600,9 @@ namespace GardaLix {
                     if ( shp.OLEFormat.ProgID == gcs_WBC_CONTROL_NAME ){
                         QuadeTiaX wbc=(QuadeTiaX)shp.OLEFormat.Object;
                         if (wbc.sLink.Length > 0 ){
-                            object orgme=wbc.sLink;
-                            Word.MailMergeDataField dataField = doc.MailMerge.DataSource.DataFields.Item(ref orgme);
-                            wbc.Value = (string)dataField.Value;
+                            object fieldName=wbc.sLink;
+                            Word.MailMergeDataField dataField = doc.MailMerge.DataSource.DataFields.Item(ref fieldName);
+                            wbc.Value = dataField.Value;
                             Microsoft.VisualStudio.OLE.Interop.POINT rcsz=this.GetCurrentBarcodeExtents(wbc.Value);
                             rcsz.x+=15; rcsz.y+=15;
                             shp.Height = rcsz.y;
@@ -2777,9 +2749,6 @@ namespace GardaLix {
 				Excel.Worksheet ws = (Excel.Worksheet)this.ExcelApp.ActiveSheet;
 				if ( ws == null )
 					return rng;
-
-				Excel.Workbook wb = this.ExcelApp.ActiveWorkbook;
-				Excel.Shapes shps = ((Excel._Worksheet)ws).Shapes;
 
 				if ( ExcelApp.Selection is Excel.Range) 
 					rng=(Excel.Range)ExcelApp.Selection;
@@ -2986,12 +2955,11 @@ namespace GardaLix {
                             }
                             catch (Exception)
                             {
-                                short defSz=36;
-                                nSize=bc.Size=defSz;
+                                nSize=bc.Size=36;
                             }
                             try
                             {
-                                bool bShwCaption =  (int)this.adxCommandBarFontwareButtonShowCaption.State == (int)AddinExpress.MSO.ADXMsoButtonState.msoButtonDown;
+                                bool bShwCaption =  this.adxCommandBarFontwareButtonShowCaption.State == AddinExpress.MSO.ADXMsoButtonState.msoButtonDown;
                                 bc.Caption=(short)(bShwCaption ? 1: 0);
                             }
                             catch (Exception)
@@ -3477,7 +3445,7 @@ namespace GardaLix {
                     if ( FormulaStrings.GetParams(sFormula, ref val, ref nSymNo, ref bHasCheck, ref bShwCheck, ref bExtra) ) {
 
                         this.adxCommandBarFontwareDropDownListSymbologies.ListIndex = 
-                            (int)ExcelSymbologyEnabledItem.GetIndexNo(nSymNo);
+                            ExcelSymbologyEnabledItem.GetIndexNo(nSymNo);
                         // Symbology defaults are applied first. The check-digit flags read from
                         // the formula then override them.
                         this.OnPrepareSymProps();

@@ -47,7 +47,7 @@ namespace GardaLix
     /// </summary>
     public static short GetSymNo(int index)
     {
-      short shret = (short)1;
+      short shret = 1;
       try
       {
           if (index >= 1 && index <= 12)
@@ -56,7 +56,7 @@ namespace GardaLix
           }
           if (index == 13)
           {
-              shret = (short)16;
+              shret = 16;
           }
       }
       catch (Exception) { }
@@ -69,7 +69,7 @@ namespace GardaLix
     /// </summary>
     public static short GetIndexNo(int nSymNo)
     {
-      short shret = (short)1;
+      short shret = 1;
       try
       {
         if(nSymNo >= 1 && nSymNo <= 12) 
@@ -78,7 +78,7 @@ namespace GardaLix
         }
         if(nSymNo == 16) 
         {
-          shret = (short)13;
+          shret = 13;
         }
       }
       catch (Exception) {}
@@ -255,10 +255,9 @@ namespace GardaLix
 
               if (!sFormula.Equals(string.Empty) && FormulaStrings.IsOurFormula(sFormula))
               {
-                string sValCell = (string)myCell.Formula;
-                FormulaStrings.ApplyFormula(ref sValCell, sText, m_nSym, m_bCheck, m_bShowCheck);
+                FormulaStrings.ApplyFormula(ref sFormula, sText, m_nSym, m_bCheck, m_bShowCheck);
 
-                myCell.Formula = sValCell;
+                myCell.Formula = sFormula;
                 myCell.Font.ColorIndex   = m_colorFg;
                 myCell.Interior.ColorIndex = m_colorBkg;
                 myCell.Font.Name = m_sFontFaceName;

@@ -47,12 +47,12 @@ namespace GardaLix
       {
         xlBC = new SeldeZa.QuadeTiaXClass();
         xlBC.Activate();
-        xlBC.Value = (string)inputValue;
+        xlBC.Value = inputValue;
         xlBC.Symbology = (short)nSymbology;
         // The control takes a short flag for the checksum, 1 to add a check digit and 0 for none.
-        xlBC.CheckSum = ((bool)bCheck_Digit == true)?(short)1:(short)0;
-        xlBC.ShwChkDigit = (bool)bShowCheckDigit;
-        xlBC.bExternalCreate = (bool)true;
+        xlBC.CheckSum = bCheck_Digit?(short)1:(short)0;
+        xlBC.ShwChkDigit = bShowCheckDigit;
+        xlBC.bExternalCreate = true;
 
         // When the reserved flag bit is set, text is produced only if the low bit is also set;
         // otherwise the cell gets an empty string.
